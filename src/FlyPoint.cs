@@ -128,7 +128,9 @@ public class FlyPoint : MonoBehaviour {
 		isExplored = true;
 
 		isWithPlayer = false;
-		transform.parent.GetComponent<PlayerControl2D>().flyPoint = null;
+		if(transform.parent.GetComponent<PlayerControl2D>() != null){
+			transform.parent.GetComponent<PlayerControl2D>().flyPoint = null;
+		}
 
 		outCircle.SetActive(false);
 		HoldFX.SetActive(false);

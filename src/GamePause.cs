@@ -21,8 +21,8 @@ public class GamePause : MonoBehaviour {
 
 
 	/// <summary>
-	/// Real-time stamp that fade steps are measured from; set only by SetPause, SetContinue and
-	/// ReStartGame, so each step uses time since that call, not since the last frame.
+	/// Real-time stamp of the last frame that fade steps are measured from, taken at the end of
+	/// each Update and by SetPause, SetContinue and ReStartGame.
 	/// </summary>
 	private float LastFrameRealTime;
 
@@ -43,6 +43,7 @@ public class GamePause : MonoBehaviour {
 		if(!isPause){
 			HidePauseLayer();
 		}
+		LastFrameRealTime = Time.realtimeSinceStartup;
 	}
 
 	/// <summary>
@@ -64,8 +65,7 @@ public class GamePause : MonoBehaviour {
 				btn_music_on.SetActive(false);
 				btn_music_off.SetActive(true);
 			}
-			// Example: 0.5 s after SetPause the band's alpha rises by 0.9 * 0.5 = 0.45 in that
-			// frame.
+			// Example: a frame of 0.02 real seconds raises the band's alpha by 0.9 * 0.02 = 0.018.
 			Pauseband.GetComponent<Image>().color= new Color (Pauseband.GetComponent<Image>().color.r,Pauseband.GetComponent<Image>().color.g,Pauseband.GetComponent<Image>().color.b,Pauseband.GetComponent<Image>().color.a + 0.9f * (Time.realtimeSinceStartup - LastFrameRealTime));
 			btn_music_on.GetComponent<Image>().color= new Color (btn_music_on.GetComponent<Image>().color.r,btn_music_on.GetComponent<Image>().color.g,btn_music_on.GetComponent<Image>().color.b,btn_music_on.GetComponent<Image>().color.a + 0.9f * (Time.realtimeSinceStartup - LastFrameRealTime));
 			btn_music_off.GetComponent<Image>().color= new Color (btn_music_off.GetComponent<Image>().color.r,btn_music_off.GetComponent<Image>().color.g,btn_music_off.GetComponent<Image>().color.b,btn_music_off.GetComponent<Image>().color.a + 0.9f * (Time.realtimeSinceStartup - LastFrameRealTime));
