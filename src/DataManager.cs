@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 using System.Collections;
+using System.Globalization;
 
 using System.Xml;
 
@@ -28,7 +29,7 @@ public class DataManager : MonoBehaviour {
 		XmlReaderSettings settings = new XmlReaderSettings ();
 		settings.IgnoreComments = true;//忽略文档里面的注释
 		Debug.Log (text);
-		xmldoc.LoadXml (text);
+		xmldoc.Load (XmlReader.Create (new System.IO.StringReader (text), settings));
 		// 得到根节点objects的子节点
 		XmlNodeList xmlNodeList = xmldoc.SelectSingleNode("objects").ChildNodes;
 		foreach (XmlElement ms in xmlNodeList) { 
@@ -52,9 +53,9 @@ public class DataManager : MonoBehaviour {
 		string[] posSplit = pos.Split (',');
 		// The text holds nine comma-separated numbers: position, then rotation, then scale, e.g.
 		// "0,1,2,0,90,0,1,1,1".
-		_mapItem.itemPostion = new Vector3 (float.Parse(posSplit[0]),float.Parse(posSplit[1]),float.Parse(posSplit[2]));
-		_mapItem.itemRotation = new Vector3 (float.Parse(posSplit[3]),float.Parse(posSplit[4]),float.Parse(posSplit[5]));
-		_mapItem.itemScale = new Vector3 (float.Parse(posSplit[6]),float.Parse(posSplit[7]),float.Parse(posSplit[8]));
+		_mapItem.itemPostion = new Vector3 (float.Parse(posSplit[0], CultureInfo.InvariantCulture),float.Parse(posSplit[1], CultureInfo.InvariantCulture),float.Parse(posSplit[2], CultureInfo.InvariantCulture));
+		_mapItem.itemRotation = new Vector3 (float.Parse(posSplit[3], CultureInfo.InvariantCulture),float.Parse(posSplit[4], CultureInfo.InvariantCulture),float.Parse(posSplit[5], CultureInfo.InvariantCulture));
+		_mapItem.itemScale = new Vector3 (float.Parse(posSplit[6], CultureInfo.InvariantCulture),float.Parse(posSplit[7], CultureInfo.InvariantCulture),float.Parse(posSplit[8], CultureInfo.InvariantCulture));
 		return _mapItem;
 	}
 

@@ -71,8 +71,7 @@ public class GamePause : MonoBehaviour {
 			btn_music_off.GetComponent<Image>().color= new Color (btn_music_off.GetComponent<Image>().color.r,btn_music_off.GetComponent<Image>().color.g,btn_music_off.GetComponent<Image>().color.b,btn_music_off.GetComponent<Image>().color.a + 0.9f * (Time.realtimeSinceStartup - LastFrameRealTime));
 			btn_share.GetComponent<Image>().color= new Color (btn_share.GetComponent<Image>().color.r,btn_share.GetComponent<Image>().color.g,btn_share.GetComponent<Image>().color.b,btn_share.GetComponent<Image>().color.a + 0.9f * (Time.realtimeSinceStartup - LastFrameRealTime));
 			btn_restart.GetComponent<Image>().color= new Color (btn_restart.GetComponent<Image>().color.r,btn_restart.GetComponent<Image>().color.g,btn_restart.GetComponent<Image>().color.b,btn_restart.GetComponent<Image>().color.a + 0.9f * (Time.realtimeSinceStartup - LastFrameRealTime));
-			// btn_continue takes btn_restart's colour plus the step, so the two stay in step.
-			btn_continue.GetComponent<Image>().color= new Color (btn_restart.GetComponent<Image>().color.r,btn_restart.GetComponent<Image>().color.g,btn_restart.GetComponent<Image>().color.b,btn_restart.GetComponent<Image>().color.a + 0.9f * (Time.realtimeSinceStartup - LastFrameRealTime));
+			btn_continue.GetComponent<Image>().color= new Color (btn_continue.GetComponent<Image>().color.r,btn_continue.GetComponent<Image>().color.g,btn_continue.GetComponent<Image>().color.b,btn_continue.GetComponent<Image>().color.a + 0.9f * (Time.realtimeSinceStartup - LastFrameRealTime));
 		}
 		if(btn_pause.GetComponent<Image>().color.a >= 0){
 			btn_pause.GetComponent<Image>().color= new Color (btn_pause.GetComponent<Image>().color.r,btn_pause.GetComponent<Image>().color.g,btn_pause.GetComponent<Image>().color.b,btn_pause.GetComponent<Image>().color.a- 2f * (Time.realtimeSinceStartup - LastFrameRealTime));
@@ -96,7 +95,7 @@ public class GamePause : MonoBehaviour {
 			btn_music_off.GetComponent<Image>().color= new Color (btn_music_off.GetComponent<Image>().color.r,btn_music_off.GetComponent<Image>().color.g,btn_music_off.GetComponent<Image>().color.b,btn_music_off.GetComponent<Image>().color.a - 0.8f * (Time.realtimeSinceStartup - LastFrameRealTime));
 			btn_share.GetComponent<Image>().color= new Color (btn_share.GetComponent<Image>().color.r,btn_share.GetComponent<Image>().color.g,btn_share.GetComponent<Image>().color.b,btn_share.GetComponent<Image>().color.a - 0.8f * (Time.realtimeSinceStartup - LastFrameRealTime));
 			btn_restart.GetComponent<Image>().color= new Color (btn_restart.GetComponent<Image>().color.r,btn_restart.GetComponent<Image>().color.g,btn_restart.GetComponent<Image>().color.b,btn_restart.GetComponent<Image>().color.a - 0.8f * (Time.realtimeSinceStartup - LastFrameRealTime));
-			btn_continue.GetComponent<Image>().color= new Color (btn_restart.GetComponent<Image>().color.r,btn_restart.GetComponent<Image>().color.g,btn_restart.GetComponent<Image>().color.b,btn_restart.GetComponent<Image>().color.a - 0.8f * (Time.realtimeSinceStartup - LastFrameRealTime));
+			btn_continue.GetComponent<Image>().color= new Color (btn_continue.GetComponent<Image>().color.r,btn_continue.GetComponent<Image>().color.g,btn_continue.GetComponent<Image>().color.b,btn_continue.GetComponent<Image>().color.a - 0.8f * (Time.realtimeSinceStartup - LastFrameRealTime));
 		}
 		else{
 			Pauseband.SetActive(false);

@@ -53,17 +53,21 @@ public class PlayerControl : MonoBehaviour {
 
 				Physics.gravity = new Vector3(0,0,0);//设置全局重力加速度为0
 				GetComponent<Animator>().SetBool("isHold", true);
-				flyPoint.GetComponent<FlyPoint>().setHold();
+				if(flyPoint.GetComponent<FlyPoint>() != null){
+					flyPoint.GetComponent<FlyPoint>().setHold();
+				}
 				GetComponent<Animator>().SetBool("isHoldWall", false);
 			}
 			// 松手时飞出去
-			if(Input.GetMouseButtonUp(0)){
+			if(Input.GetMouseButtonUp(0) && ispreJump){
 				flyOut();
 				Physics.gravity = oldGravity;
 				ispreJump = false;
 				GetComponent<Animator>().SetBool("isHold", false);
 
-				flyPoint.GetComponent<FlyPoint>().setJump();
+				if(flyPoint.GetComponent<FlyPoint>() != null){
+					flyPoint.GetComponent<FlyPoint>().setJump();
+				}
 				CanJump = false;
 			}
 

@@ -103,7 +103,9 @@ public class PlayerControl2D : MonoBehaviour {
 					// Gravity is zeroed on the body only while holding; release sets it back to 1.
 					_rigidbody.gravityScale = 0;//设置本体重力
 					GetComponent<Animator>().SetBool("isHold", true);
-					flyPoint.GetComponent<FlyPoint>().setHold();
+					if(flyPoint.GetComponent<FlyPoint>() != null){
+						flyPoint.GetComponent<FlyPoint>().setHold();
+					}
 					GetComponent<Animator>().SetBool("isHoldWall", false);
 				}
 				// 松手时飞出去

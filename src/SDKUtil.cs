@@ -118,8 +118,9 @@ public class SDKUtil {
 			String filedir=Application.dataPath + "/Plugins/Android/assets/shareimg.jpg";    
 			// The file is named .jpg but holds PNG bytes from EncodeToPNG. The texture must be
 			// readable or EncodeToPNG throws, after the manifest is already saved.
+			byte[] png = shareimg.EncodeToPNG();
 			BinaryWriter w = new BinaryWriter(new FileStream(filedir, FileMode.Create));  
-			w.Write(shareimg.EncodeToPNG());  
+			w.Write(png);  
 			w.Flush();  
 			w.Close();
 			Debug.Log ("commit succuss");

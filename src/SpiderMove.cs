@@ -25,7 +25,7 @@ public class SpiderMove : MonoBehaviour {
 	void Update () {
         transform.localPosition = new Vector3(0, transform.localPosition.y + MoveSpeed * Time.deltaTime * isUp, -0.5f);
         // Reverses at ±5 local units and flips the sprite vertically to face its new direction.
-        if(transform.localPosition.y>=5||transform.localPosition.y<=-5)
+        if((transform.localPosition.y>=5 && isUp>0)||(transform.localPosition.y<=-5 && isUp<0))
        { isUp = -isUp;
             if (isUp > 0)
             {

@@ -69,6 +69,23 @@ public class LoneScriptTests : SceneTest {
 		Assert.False(control.CanJump);
 		Host.Frame(Frame);
 		Assert.True(point == null);
+
+		// A press in flight is no launch when a new point is handed in before its release; from
+		// that point, one without a FlyPoint, the next drag launches.
+		Host.Mouse(new Vector3(100, 100, 0), true);
+		Host.Frame(Frame);
+		control.setFlyPoint(new GameObject("Rock"));
+		Host.Mouse(new Vector3(100, 100, 0), false);
+		Host.Frame(Frame);
+		Assert.True(control.CanJump);
+		Host.Mouse(new Vector3(100, 100, 0), true);
+		Host.Frame(Frame);
+		Host.Mouse(new Vector3(100, 0, 0), true);
+		Host.Frame(Frame);
+		Host.Mouse(new Vector3(100, 0, 0), false);
+		Host.Frame(Frame);
+		Assert.False(control.CanJump);
+		Assert.True(control.GetComponent<Rigidbody>().velocity.y > 3);
 	}
 
 	[Fact]

@@ -1,5 +1,6 @@
 // Jobs 5 to 7, 14 and 15: map streaming, the level file, the pool, the enemies and the side decorations.
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -25,6 +26,20 @@ public class MapTests : SceneTest {
 		Assert.Equal("Barrier_ShuZhi01", Assert.Single(data.MapItemList_Read.Cast<MapItem>()).itemName);
 		data.readXMLbyInfo("4-1", Level);
 		Assert.Empty(data.MapItemList_Read);
+
+		// The file's dotted decimals read the same where the device writes "1,5".
+		CultureInfo device = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+		device.NumberFormat.NumberDecimalSeparator = ",";
+		device.NumberFormat.NumberGroupSeparator = ".";
+		CultureInfo before = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = device;
+		try {
+			data.readXMLbyInfo("1-2", Level);
+		}
+		finally {
+			CultureInfo.CurrentCulture = before;
+		}
+		Assert.Equal(new Vector3(0, 1.5f, 2), ((MapItem)data.MapItemList_Read[0]).itemPostion);
 	}
 
 	[Fact]
@@ -110,6 +125,14 @@ public class MapTests : SceneTest {
 		scene.Wait(5);
 		Assert.Equal(1, spider.GetComponent<SpiderMove>().isUp);
 		Assert.Equal(-1, spider.localScale.y);
+
+		// A long frame carries one past the edge; it turns once and comes back.
+		spider = Gain(scene, "Enemy_Spider", new Vector3(2, 40, 0)).transform.FindChild("Spider");
+		scene.Wait(2);
+		Host.Frame(1);
+		scene.Wait(0.5f);
+		Assert.Equal(-1, spider.GetComponent<SpiderMove>().isUp);
+		Assert.True(spider.localPosition.y < 5.5f);
 	}
 
 	[Fact]

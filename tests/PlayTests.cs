@@ -24,6 +24,12 @@ public class PlayTests : SceneTest {
 		Launch(scene, 0, -200);
 		Assert.Equal(1.2, body.velocity.x, 3);
 		Assert.Equal(1, body.gravityScale);
+
+		// A landing point without a FlyPoint is held and left like one with it.
+		player.setFlyPoint(new GameObject("Rock"));
+		Launch(scene, 0, -200);
+		Assert.False(player.CanJump);
+		Assert.True(body.velocity.y > 5);
 	}
 
 	[Fact]
