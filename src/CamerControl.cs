@@ -143,7 +143,7 @@ public class CamerControl : MonoBehaviour
 			oldCarmeraPos = transform.position;
 				
 			BgScores.SetActive (true);
-			player = (GameObject)Instantiate (perMakePlayer);
+			player = Instantiate (perMakePlayer);
 			
 			player.GetComponent<PlayerControl2D> ().ResetPlayer ();
 			

@@ -100,7 +100,7 @@ public class EnemyPool : MonoBehaviour {
 		{
 		case "Barrier_ShuZhi01":
 		{
-		GameObject	_temp1 = Instantiate(Barrier_ShuZhi01) as GameObject;
+		GameObject	_temp1 = Instantiate(Barrier_ShuZhi01);
 			_temp1.transform.parent = transform;
 			_avaliableIndex1.Enqueue(_temp1);
 			_temp1.SetActive(false);
@@ -108,7 +108,7 @@ public class EnemyPool : MonoBehaviour {
 			break;
 		case "Barrier_ShuZhi02":
 		{
-		GameObject	_temp2 = Instantiate(Barrier_ShuZhi02) as GameObject;
+		GameObject	_temp2 = Instantiate(Barrier_ShuZhi02);
 			_temp2.transform.parent = transform;
 			_avaliableIndex2.Enqueue(_temp2);
 			_temp2.SetActive(false);
@@ -116,7 +116,7 @@ public class EnemyPool : MonoBehaviour {
 			break;
 		case "Barrier_ShuZhi03":
 		{
-		GameObject	_temp3 = Instantiate(Barrier_ShuZhi03) as GameObject;
+		GameObject	_temp3 = Instantiate(Barrier_ShuZhi03);
 			_temp3.transform.parent = transform;
 			_avaliableIndex3.Enqueue(_temp3);
 			_temp3.SetActive(false);
@@ -124,7 +124,7 @@ public class EnemyPool : MonoBehaviour {
 			break;
 		case "Barrier_ShuZhi04":
 		{
-		GameObject	_temp4 = Instantiate(Barrier_ShuZhi04) as GameObject;
+		GameObject	_temp4 = Instantiate(Barrier_ShuZhi04);
 			_temp4.transform.parent = transform;
 			_avaliableIndex4.Enqueue(_temp4);
 			_temp4.SetActive(false);
@@ -133,7 +133,7 @@ public class EnemyPool : MonoBehaviour {
 
 		case "Enemy_Bat":
 		{
-		GameObject	_temp5 = Instantiate(Enemy_Bat) as GameObject;
+		GameObject	_temp5 = Instantiate(Enemy_Bat);
 			_temp5.transform.parent = transform;
 			_avaliableIndex5.Enqueue(_temp5);
 			_temp5.SetActive(false);
@@ -142,7 +142,7 @@ public class EnemyPool : MonoBehaviour {
 
 		case "Enemy_Mifeng":
 		{
-			GameObject _temp6 = Instantiate(Enemy_Mifeng) as GameObject;
+			GameObject _temp6 = Instantiate(Enemy_Mifeng);
 			_temp6.transform.parent = transform;
 			_avaliableIndex6.Enqueue(_temp6);
 			_temp6.SetActive(false);
@@ -151,7 +151,7 @@ public class EnemyPool : MonoBehaviour {
 		// This case is spelled "Enemy_MaoQiu", while Recyle matches "Enemy_Maoqiu".
 		case "Enemy_MaoQiu":
 		{
-			GameObject	_temp7 = Instantiate(Enemy_Maoqiu) as GameObject;
+			GameObject	_temp7 = Instantiate(Enemy_Maoqiu);
 			_temp7.transform.parent = transform;
 			_avaliableIndex7.Enqueue(_temp7);
 			_temp7.SetActive(false);
@@ -160,7 +160,7 @@ public class EnemyPool : MonoBehaviour {
 
         case "Energy_FlyPoint":
         {
-            GameObject _temp8 = Instantiate(Energy_FlyPoint) as GameObject;
+            GameObject _temp8 = Instantiate(Energy_FlyPoint);
             _temp8.transform.parent = transform;
             _avaliableIndex8.Enqueue(_temp8);
             _temp8.SetActive(false);
@@ -169,7 +169,7 @@ public class EnemyPool : MonoBehaviour {
 
 		case "Barrier_ShuZhi05":
 		{
-		GameObject	_temp9 = Instantiate(Barrier_ShuZhi05) as GameObject;
+		GameObject	_temp9 = Instantiate(Barrier_ShuZhi05);
 			_temp9.transform.parent = transform;
 			_avaliableIndex9.Enqueue(_temp9);
 			_temp9.SetActive(false);
@@ -177,7 +177,7 @@ public class EnemyPool : MonoBehaviour {
 			break;
 		case "Enemy_Spider":
 		{ 
-			GameObject	_temp10 = Instantiate(Enemy_Spider) as GameObject;
+			GameObject	_temp10 = Instantiate(Enemy_Spider);
 			_temp10.transform.parent = transform;
 			_avaliableIndex10.Enqueue(_temp10);
 			_temp10.SetActive(false);

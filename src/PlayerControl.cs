@@ -123,7 +123,7 @@ public class PlayerControl : MonoBehaviour {
 		pointer.transform.localScale = new Vector3(1.5f - powerPoint / MaxPower,1 + powerPoint / MaxPower,1);
 		pointer.transform.position = transform.position;
 		//转换为角度
-		float angle = Mathf.Atan2(point_y,point_x) * (float)(180 / Mathf.PI);
+		float angle = Mathf.Atan2(point_y,point_x) * (180 / Mathf.PI);
 		
 		// Adds 90 degrees to the aim angle to orient the pointer sprite.
 		pointer.transform.rotation = Quaternion.Euler(new Vector3(0,0,angle + 90));
@@ -136,7 +136,7 @@ public class PlayerControl : MonoBehaviour {
 		Vector3 VelocityPoint = _rigidbody.velocity;
 		float x = VelocityPoint.x;
 		float y = VelocityPoint.y;
-		float angle = Mathf.Atan2(y,x) * (float)(180 / Mathf.PI);
+		float angle = Mathf.Atan2(y,x) * (180 / Mathf.PI);
 		transform.rotation = Quaternion.Euler(new Vector3(0,0,angle));
 	}
 	//设置落脚点

@@ -160,7 +160,7 @@ public class PlayerControl2D : MonoBehaviour {
 
 		// Force is the unit drag direction times power, like the 3D variant.
 		_rigidbody.AddForce( new Vector3(flyDirection.x * powerPoint,flyDirection.y * powerPoint));
-		FlyOutFx.transform.SetParent((Transform)null);
+		FlyOutFx.transform.SetParent(null);
 		FlyOutFx.transform.position = transform.position;
 		FlyOutFx.GetComponent<ParticleSystem>().Play();
 		
@@ -197,7 +197,7 @@ public class PlayerControl2D : MonoBehaviour {
 		pointer.transform.localScale = new Vector3(1.5f - powerPoint / MaxPower,1 + powerPoint / MaxPower,1);
 		pointer.transform.position = transform.position;
 		//转换为角度
-		float angle = Mathf.Atan2(point_y,point_x) * (float)(180 / Mathf.PI);
+		float angle = Mathf.Atan2(point_y,point_x) * (180 / Mathf.PI);
 		
 		pointer.transform.rotation = Quaternion.Euler(new Vector3(0,0,angle + 90));
 	}
@@ -206,7 +206,7 @@ public class PlayerControl2D : MonoBehaviour {
 		Vector2 VelocityPoint = _rigidbody.velocity;
 		float x = VelocityPoint.x;
 		float y = VelocityPoint.y;
-		float angle = Mathf.Atan2(y,x) * (float)(180 / Mathf.PI);
+		float angle = Mathf.Atan2(y,x) * (180 / Mathf.PI);
 		transform.rotation = Quaternion.Euler(new Vector3(0,0,angle));
 	}
 	//设置落脚点
