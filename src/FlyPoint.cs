@@ -149,7 +149,7 @@ public class FlyPoint : MonoBehaviour {
 
 		rollAngle = rollAngle + Time.deltaTime * 100;
 		
-		float tan = Mathf.Tan(rollAngle * 3.14159265f/180);
+		float tan = Mathf.Tan(rollAngle * Mathf.PI/180);
 		
 		float x = 0;
 		float y = 0;
