@@ -194,9 +194,7 @@ public class EnemyPool : MonoBehaviour {
 		// Uses the first two '_' parts of the instance name, e.g. "Enemy_Bat(Clone)" gives
 		// "Enemy_Bat(Clone)", which matches no case. A name with no '_' throws on parseID[1].
 		string[] parseID = recyleObj.transform.name.Split('_');
-		string a = parseID[0];
-		string b = parseID[1];
-		string tempName= a + "_" + b;
+		string tempName= parseID[0] + "_" + parseID[1];
 		switch(tempName)
 		{
 		case "Barrier_ShuZhi01":

@@ -61,8 +61,6 @@ public class GameEnd : MonoBehaviour {
 		}
 
 
-		float tempA = 0;
-		tempA = Bg.GetComponent<RawImage>().color.a;
 		// Only the background alpha gates the fade, so every other element gains alpha in step
 		// with it. At 1 per second the fade-in takes about one second.
 		if(Bg.GetComponent<RawImage>().color.a < 1){
@@ -114,8 +112,6 @@ public class GameEnd : MonoBehaviour {
 	
 	
 	public void HideEndLayer(){
-		float tempA = 0;
-		tempA = Bg.GetComponent<RawImage>().color.a;
 		// The fade-out runs at 0.8 per second, so going from full alpha takes about 1.25 seconds.
 		// After that the button band is deactivated, and Update turns it on again only when isEnd
 		// becomes true.

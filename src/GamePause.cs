@@ -51,8 +51,6 @@ public class GamePause : MonoBehaviour {
 	/// out (2 per second), then deactivates it once its alpha goes below zero.
 	/// </summary>
 	public void ShowPauseLayer(){
-		float alph = Pauseband.GetComponent<Image>().color.a;;
-
 		// Buttons are stepped only while the band is below full alpha, so they stop when the band
 		// reaches 1.
 		if(Pauseband.GetComponent<Image>().color.a < 1){
@@ -86,8 +84,6 @@ public class GamePause : MonoBehaviour {
 	/// once below zero, and the pause button regains 0.5 per second up to 1.
 	/// </summary>
 	void HidePauseLayer(){
-		float alph = Pauseband.GetComponent<Image>().color.a;;
-		
 		if(Pauseband.GetComponent<Image>().color.a >= 0){
 			Pauseband.GetComponent<Image>().color= new Color (Pauseband.GetComponent<Image>().color.r,Pauseband.GetComponent<Image>().color.g,Pauseband.GetComponent<Image>().color.b,Pauseband.GetComponent<Image>().color.a - 0.8f * (Time.realtimeSinceStartup - LastFrameRealTime));
 
