@@ -44,14 +44,14 @@ public class BarriersManager : MonoBehaviour
 		int _offset = _rate + 1;
 		for (int  i=0; i<_dataManager.MapItemList_Read.Count; i++) 
 		{
-			MapItem _badsItem = (MapItem)_dataManager.MapItemList_Read[i];
-			GameObject obj=  this.GetComponent<EnemyPool>().Gain(_badsItem.itemName);
+			MapItem _mapItem = (MapItem)_dataManager.MapItemList_Read[i];
+			GameObject obj=  this.GetComponent<EnemyPool>().Gain(_mapItem.itemName);
 			// This changes the MapItem held by _dataManager directly; the next readXMLbyInfo must
 			// return fresh items or the offset adds up.
-			_badsItem.itemPostion.y = _badsItem.itemPostion.y + _offset * 11.34f;
-			obj.transform.localPosition=_badsItem.itemPostion;
-			obj.transform.localEulerAngles=_badsItem.itemRotation;
-			obj.transform.localScale=_badsItem.itemScale;
+			_mapItem.itemPostion.y = _mapItem.itemPostion.y + _offset * 11.34f;
+			obj.transform.localPosition=_mapItem.itemPostion;
+			obj.transform.localEulerAngles=_mapItem.itemRotation;
+			obj.transform.localScale=_mapItem.itemScale;
 			_barriersQueen.Enqueue(obj);
 		}
 	}
@@ -93,30 +93,30 @@ public class BarriersManager : MonoBehaviour
 	
 	private string RotateMapName()
 	{
-		string _temp="1";
-		int _testNum=1;
+		string _stage="1";
+		int _indexEnd=1;
 		if (MainCamer.transform.position.y<5f) 
 		{
-			_temp="1";
-			_testNum=6;
+			_stage="1";
+			_indexEnd=6;
 		}
 		else if (MainCamer.transform.position.y<80)
 		{
-			_temp="2";
-			_testNum=9;
+			_stage="2";
+			_indexEnd=9;
 		}
 		else
 		{
-			_temp="3";
-			_testNum=8;
+			_stage="3";
+			_indexEnd=8;
 		}
 		
 		// Random.Range with int arguments leaves out the upper bound, so the level files are
 		// 1-2…1-5, 2-2…2-8 and 3-2…3-7. Index 1 is never picked.
-		int _index=Random.Range(2,_testNum);
+		int _index=Random.Range(2,_indexEnd);
 		
-		Debug.Log(_temp+"-"+_index);
-		return _temp+"-"+_index;
+		Debug.Log(_stage+"-"+_index);
+		return _stage+"-"+_index;
 	}
 	
 	public void ReStart()

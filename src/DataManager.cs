@@ -42,7 +42,7 @@ public class DataManager : MonoBehaviour {
 			}
 		}
 	}
-	private  MapItem AnalysisMapItem(string name,string itemInfo,string pos){
+	private  MapItem AnalysisMapItem(string mapType,string itemInfo,string pos){
 		MapItem _mapItem = new MapItem ();
 		// The type is the text before the first underscore, while itemName keeps the whole
 		// attribute, so "tree_01" gives type "tree".
